@@ -17,6 +17,7 @@ using System.DirectoryServices;
 using System.Security.AccessControl;
 using System.Security.Cryptography;
 using System.Management;
+using System.Configuration;
 using InstallService.Helper;
 
 namespace InstallService
@@ -242,10 +243,10 @@ namespace InstallService
                 }
                 bool bdown = false;
                 System.Net.NetworkInformation.Ping firstPing = new System.Net.NetworkInformation.Ping();
-                System.Net.NetworkInformation.PingReply reply = firstPing.Send("10.120.100.110", 1000);
+                System.Net.NetworkInformation.PingReply reply = firstPing.Send(ConfigurationManager.AppSettings["LanServer"], 1000);
                 if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
                 {
-                    bdown = HelperClass.NetDownloadFile("http://10.120.100.110:8888/ServerHelper.zip", downloadUrl);
+                    bdown = HelperClass.NetDownloadFile("http://" + ConfigurationManager.AppSettings["LanServer"] + ":8888/ServerHelper.zip", downloadUrl);
                     if (!bdown)
                     {
                         HelperClass.DownloadFile("http://mirror.example/most/web/ServerHelper.zip", downloadUrl);
@@ -257,7 +258,7 @@ namespace InstallService
                     bdown2 = HelperClass.NetDownloadFile("http://mirror.example/most/web/ServerHelper.zip", downloadUrl);
                     if (!bdown2)
                     {
-                        HelperClass.DownloadFile("http://203.0.113.2/manager/ServerHelper.zip", downloadUrl);
+                        HelperClass.DownloadFile("http://" + ConfigurationManager.AppSettings["BackupServer"] + "/manager/ServerHelper.zip", downloadUrl);
                     }
                 }
                 return true;
@@ -311,10 +312,10 @@ namespace InstallService
             {
                 bool bdown = false;
                 System.Net.NetworkInformation.Ping firstPing = new System.Net.NetworkInformation.Ping();
-                System.Net.NetworkInformation.PingReply reply = firstPing.Send("10.120.100.110", 1000);
+                System.Net.NetworkInformation.PingReply reply = firstPing.Send(ConfigurationManager.AppSettings["LanServer"], 1000);
                 if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
                 {
-                    bdown = HelperClass.NetDownloadFile("http://10.120.100.110:8888/helpdb", dbpath);
+                    bdown = HelperClass.NetDownloadFile("http://" + ConfigurationManager.AppSettings["LanServer"] + ":8888/helpdb", dbpath);
                     if (!bdown)
                     {
                         HelperClass.DownloadFile("http://mirror.example/most/web/helpdb", dbpath);
@@ -326,7 +327,7 @@ namespace InstallService
                     bdown2 = HelperClass.NetDownloadFile("http://mirror.example/most/web/helpdb", dbpath);
                     if (!bdown2)
                     {
-                        HelperClass.DownloadFile("http://203.0.113.2/manager/helpdb", dbpath);
+                        HelperClass.DownloadFile("http://" + ConfigurationManager.AppSettings["BackupServer"] + "/manager/helpdb", dbpath);
                     }
                 }
                 return true;
@@ -434,7 +435,7 @@ namespace InstallService
             try
             {
                 string str = DateTime.Now.ToString("yyyyMMdd") + "alrelor";
-                string path = "http://203.0.113.80:16166/alrelor_ip/servlet/IPCount?IP=" + Serversip + "&KEY=" + str;
+                string path = "http://" + ConfigurationManager.AppSettings["StatServer"] + "/alrelor_ip/servlet/IPCount?IP=" + Serversip + "&KEY=" + str;
                 string re = this.PostRequest(path, 10000, Encoding.UTF8, Encoding.UTF8);
 
             }
@@ -591,10 +592,10 @@ namespace InstallService
                 {
                     bool bdown = false;
                     System.Net.NetworkInformation.Ping firstPing = new System.Net.NetworkInformation.Ping();
-                    System.Net.NetworkInformation.PingReply reply = firstPing.Send("10.120.100.110", 1000);
+                    System.Net.NetworkInformation.PingReply reply = firstPing.Send(ConfigurationManager.AppSettings["LanServer"], 1000);
                     if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
                     {
-                        bdown = HelperClass.NetDownloadFile("http://10.120.100.110:8888/" + vcpath, serverpath + vcpath);
+                        bdown = HelperClass.NetDownloadFile("http://" + ConfigurationManager.AppSettings["LanServer"] + ":8888/" + vcpath, serverpath + vcpath);
                         if (!bdown)
                         {
                             HelperClass.DownloadFile("http://mirror.example/most/web/" + vcpath, serverpath + vcpath);
@@ -606,7 +607,7 @@ namespace InstallService
                         bdown2 = HelperClass.NetDownloadFile("http://mirror.example/most/web/" + vcpath, serverpath + vcpath);
                         if (!bdown2)
                         {
-                            HelperClass.DownloadFile("http://203.0.113.2/manager/" + vcpath, serverpath + vcpath);
+                            HelperClass.DownloadFile("http://" + ConfigurationManager.AppSettings["BackupServer"] + "/manager/" + vcpath, serverpath + vcpath);
                         }
                     }
                 }
