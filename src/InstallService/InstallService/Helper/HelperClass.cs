@@ -87,9 +87,8 @@ namespace InstallService.Helper
         }
 
         /// <summary>
-        /// 创建应用程序池及web站点
+        /// 创建应用程序池及web站点（flag1 至 extra3 在调用处含义不明，保留未用）
         /// </summary>
-        /// <param name="flag1">至 extra3：调用处含义不明，保留未用</param>
         public void crtSite(string siteName, string ip, string hostName, string port, string sitePath, string flag1, string flag2, string flag3, string sitePassword, string extra1, bool extra2, string extra3, string poolName)
         {
             string[] cmd = new string[2];
