@@ -86,6 +86,7 @@ namespace InstallService.Tests
                 Assert.Equal(folderBrowser.SelectedPath, Find<TextBox>(env, "txtInstallPath").Text);
             }
         }
+
         [Fact]
         public void InstallIIS_HandsFeatureListAndRestartToShell()
         {
