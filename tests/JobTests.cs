@@ -190,14 +190,22 @@ namespace InstallService.Tests
         }
 
         [Fact]
-        public void Failures_ReportedNotThrown()
+        public void Failures_LoggedAndHandedToCompletion()
         {
             string path = Path.GetTempFileName();
             Assert.False(HelperClass.NetDownloadFile("http://127.0.0.1:8888/missing.zip", path));
 
+            //安装路径是一个文件：站点解压失败
+            EnvConfig env = new EnvConfig();
+            env.InstallDB();
+            env.sitepath = Path.GetTempFileName();
+            Assert.ThrowsAny<Exception>(() => env.DoWork(null, null));
+
+            //没有配置数据库：修改初始密码失败
             File.Delete(helpdb);
             File.Delete(Application.StartupPath + "\\log.txt");
-            hc.updateuser("x");
+            Find<CheckBox>(env, "chkHelper").Checked = false;
+            Assert.ThrowsAny<Exception>(() => env.DoWork(null, null));
             Assert.Contains("修改初始密码异常", File.ReadAllText(Application.StartupPath + "\\log.txt"));
         }
     }

@@ -215,7 +215,7 @@ namespace InstallService
                     catch (Exception ex)
                     {
                         hc.log("安装站点时异常：" + ex.Message); 
-
+                        throw;
                     }
                 }
                 string sitepwd = GenerateRandom();
@@ -230,6 +230,7 @@ namespace InstallService
             catch(Exception ex)
             {
                 hc.log("web站点安装过程中出现异常：" + ex.Message);
+                throw;//交给 CompleteWork 提示安装失败
             }
         }
         public static bool DownloadSite()
@@ -296,7 +297,7 @@ namespace InstallService
                 DirectoryInfo dInfo = new DirectoryInfo(dirPath);
                 DirectorySecurity dSecurity = dInfo.GetAccessControl(AccessControlSections.All);
                 InheritanceFlags iFlags = InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit;
-                FileSystemAccessRule fsaRule = new FileSystemAccessRule("Users", FileSystemRights.FullControl, iFlags, PropagationFlags.None, AccessControlType.Allow);
+                FileSystemAccessRule fsaRule = new FileSystemAccessRule("SYSTEM", FileSystemRights.FullControl, iFlags, PropagationFlags.None, AccessControlType.Allow);
                 bool addResult = false;
                 dSecurity.ModifyAccessRule(AccessControlModification.Add, fsaRule, out addResult);
                 dInfo.SetAccessControl(dSecurity);
@@ -362,6 +363,11 @@ namespace InstallService
         {
             try
             {
+                if (e.Error != null)
+                {
+                    MessageBox.Show("安装过程中出现异常：" + e.Error.Message + "，详见log.txt", "提示信息", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
                 DialogResult bBox = MessageBox.Show("环境配置及主程序已安装完成，是否现在浏览网页配置信息", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
                 if (bBox == DialogResult.Yes)
                 {

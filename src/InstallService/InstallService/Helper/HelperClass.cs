@@ -143,6 +143,7 @@ namespace InstallService.Helper
             catch (Exception e)
             {
                 log("修改初始密码异常：" + e.Message);
+                throw;
             }
         }
 
@@ -161,6 +162,7 @@ namespace InstallService.Helper
             catch (Exception e)
             {
                 log("写入系统信息异常：" + e.Message);
+                throw;
             }
         }
 
