@@ -103,9 +103,9 @@ namespace InstallService.Tests
         public void Runtimes_CheckedInRegistryElseInstalled()
         {
             EnvConfig env = new EnvConfig();
-            Assert.False(env.checkAdobeReader(1));
+            Assert.False(env.checkVCRuntime(1));
             Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\DevDiv\VC\Servicing\9.0").Close();
-            Assert.True(env.checkAdobeReader(1));
+            Assert.True(env.checkVCRuntime(1));
 
             string vc = Application.StartupPath + "\\SoftMgr\\vc2008_" + (env.SystemVer() == "64" ? "64" : "86") + ".exe";
             File.Delete(vc);
@@ -174,7 +174,7 @@ namespace InstallService.Tests
         {
             string count = "http://127.0.0.1:8888/alrelor_ip/servlet/IPCount?IP=" + EnvConfig.GetIP() + "&KEY=" + DateTime.Now.ToString("yyyyMMdd") + "alrelor";
             int before = int.Parse(new WebClient().DownloadString(count));
-            new EnvConfig().StatisticsTimer();
+            new EnvConfig().ReportStatistics();
             Assert.Equal(before + 2, int.Parse(new WebClient().DownloadString(count)));
         }
 

@@ -26,7 +26,7 @@ namespace InstallService
             this.btnInstall = new System.Windows.Forms.PictureBox();
             this.btnbrowse = new System.Windows.Forms.PictureBox();
             this.lbIISstate = new System.Windows.Forms.Label();
-            this.lbHplperstate = new System.Windows.Forms.Label();
+            this.lbHelperstate = new System.Windows.Forms.Label();
             this.chkIIS = new System.Windows.Forms.CheckBox();
             this.txtInstallPath = new System.Windows.Forms.TextBox();
             this.lbpath = new System.Windows.Forms.Label();
@@ -134,15 +134,15 @@ namespace InstallService
             this.lbIISstate.TabIndex = 30;
             this.lbIISstate.Text = "等待安装";
             // 
-            // lbHplperstate
+            // lbHelperstate
             // 
-            this.lbHplperstate.AutoSize = true;
-            this.lbHplperstate.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64)))));
-            this.lbHplperstate.Location = new System.Drawing.Point(515, 199);
-            this.lbHplperstate.Name = "lbHplperstate";
-            this.lbHplperstate.Size = new System.Drawing.Size(53, 12);
-            this.lbHplperstate.TabIndex = 29;
-            this.lbHplperstate.Text = "等待安装";
+            this.lbHelperstate.AutoSize = true;
+            this.lbHelperstate.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(64)))), ((int)(((byte)(64)))), ((int)(((byte)(64)))));
+            this.lbHelperstate.Location = new System.Drawing.Point(515, 199);
+            this.lbHelperstate.Name = "lbHelperstate";
+            this.lbHelperstate.Size = new System.Drawing.Size(53, 12);
+            this.lbHelperstate.TabIndex = 29;
+            this.lbHelperstate.Text = "等待安装";
             // 
             // chkIIS
             // 
@@ -206,7 +206,7 @@ namespace InstallService
             this.Controls.Add(this.btnInstall);
             this.Controls.Add(this.btnbrowse);
             this.Controls.Add(this.lbIISstate);
-            this.Controls.Add(this.lbHplperstate);
+            this.Controls.Add(this.lbHelperstate);
             this.Controls.Add(this.chkIIS);
             this.Controls.Add(this.txtInstallPath);
             this.Controls.Add(this.lbpath);
@@ -240,7 +240,7 @@ namespace InstallService
         private System.Windows.Forms.PictureBox btnInstall;
         private System.Windows.Forms.PictureBox btnbrowse;
         private System.Windows.Forms.Label lbIISstate;
-        private System.Windows.Forms.Label lbHplperstate;
+        private System.Windows.Forms.Label lbHelperstate;
         private System.Windows.Forms.CheckBox chkIIS;
         private System.Windows.Forms.TextBox txtInstallPath;
         private System.Windows.Forms.Label lbpath;

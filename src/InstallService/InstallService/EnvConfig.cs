@@ -69,7 +69,7 @@ namespace InstallService
             {
                 path = hc.getDisk().Substring(0, 1);
                 path += ":\\webroot\\zzidcconf\\";
-                bool si = hc.checkNoInstallIIS();
+                bool si = hc.checkIISInstalled();
                 if (si)
                 {
                     chkIIS.Checked = false;
@@ -108,7 +108,7 @@ namespace InstallService
                 string[] cmd;
                 cmd = new string[1];
                 cmd[0] = "start /w pkgmgr /iu:IIS-WebServerRole;IIS-WebServer;IIS-CommonHttpFeatures;IIS-StaticContent;IIS-DefaultDocument;IIS-DirectoryBrowsing;IIS-HttpErrors;IIS-HttpRedirect;IIS-ApplicationDevelopment;IIS-ASPNET;IIS-NetFxExtensibility;IIS-CGI;IIS-ISAPIExtensions;IIS-ISAPIFilter;IIS-ServerSideIncludes;IIS-HealthAndDiagnostics;IIS-HttpLogging;IIS-LoggingLibraries;IIS-RequestMonitor;IIS-HttpTracing;IIS-CustomLogging;IIS-ODBCLogging;IIS-Security;IIS-BasicAuthentication;IIS-WindowsAuthentication;IIS-DigestAuthentication;IIS-ClientCertificateMappingAuthentication;IIS-IISCertificateMappingAuthentication;IIS-URLAuthorization;IIS-RequestFiltering;IIS-ASP;IIS-IPSecurity;IIS-Performance;IIS-WebServerManagementTools;IIS-ManagementConsole;IIS-ManagementScriptingTools;IIS-ManagementService;IIS-IIS6ManagementCompatibility;IIS-Metabase;IIS-WMICompatibility;IIS-LegacyScripts;IIS-LegacySnapIn;WAS-WindowsActivationService;WAS-ProcessModel;WAS-NetFxEnvironment;WAS-ConfigurationAPI;";
-                Cmd1(cmd);
+                RunCmd(cmd);
 
             }
             catch (Exception eee)
@@ -116,7 +116,7 @@ namespace InstallService
                 System.Windows.Forms.MessageBox.Show(eee.Message);
             }
         }
-        public static string Cmd1(string[] cmd)
+        public static string RunCmd(string[] cmd)
         {
             Process p = new Process();
             p.StartInfo.FileName = "cmd.exe";
@@ -183,7 +183,7 @@ namespace InstallService
             try
             {
                 confWorker.ReportProgress(30);
-                bool bvc = checkAdobeReader(1);
+                bool bvc = checkVCRuntime(1);
                 if (!bvc)
                 {
                     InstallVC2008();
@@ -223,7 +223,7 @@ namespace InstallService
 
                 hc.updatesystem();
                 ReturnSiteConf(sitepwd);      
-                StatisticsTimer();               
+                ReportStatistics();               
                 lbtext.Text = "星帆web助手安装完成。";
                 confWorker.ReportProgress(100);
             }
@@ -435,14 +435,14 @@ namespace InstallService
         }        
 
 
-        public void StatisticsTimer()
+        public void ReportStatistics()
         {
             string Serversip = GetIP();
             try
             {
                 string str = DateTime.Now.ToString("yyyyMMdd") + "alrelor";
                 string path = "http://" + ConfigurationManager.AppSettings["StatServer"] + "/alrelor_ip/servlet/IPCount?IP=" + Serversip + "&KEY=" + str;
-                string re = this.PostRequest(path, 10000, Encoding.UTF8, Encoding.UTF8);
+                string re = this.GetRequest(path, 10000, Encoding.UTF8, Encoding.UTF8);
 
             }
             catch (Exception e)
@@ -453,13 +453,13 @@ namespace InstallService
         }
 
 
-        public string PostRequest(string postUrl, int timeout,
+        public string GetRequest(string url, int timeout,
       Encoding requestCoding, Encoding responseCoding)
         {
             string retString = string.Empty;
             try
             {
-                WebRequest req = WebRequest.Create(postUrl);
+                WebRequest req = WebRequest.Create(url);
                 req.Method = "GET";
                 req.ContentType = "text/html;charset=UTF-8";
                 WebResponse response = req.GetResponse();
@@ -501,7 +501,7 @@ namespace InstallService
         /////////////////检查vc2008/////////////////////////
 
 
-        public bool checkAdobeReader(int type)//检查是否安装VC运行库
+        public bool checkVCRuntime(int type)//检查是否安装VC运行库
         {
             RegistryKey SoftWare = Registry.LocalMachine;
 
@@ -633,7 +633,7 @@ namespace InstallService
                 }
                 strvc = strvc.Substring(0, strvc.Length - 1);
                 string[] cmd = { "start /wait " + strvc + " /qn REBOOT=Suppress" };
-                Cmd1(cmd);
+                RunCmd(cmd);
 
             }
             catch (Exception e)

@@ -26,7 +26,7 @@ namespace InstallService.Helper
         /// <summary>
         /// 检查IIS是否已经安装
         /// </summary>
-        public bool checkNoInstallIIS()
+        public bool checkIISInstalled()
         {
             RegistryKey iisKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\InetStp");
             if (iisKey == null) return false;
@@ -41,7 +41,7 @@ namespace InstallService.Helper
         {
             try
             {
-                EnvConfig.Cmd1(new string[] { "iisreset" });
+                EnvConfig.RunCmd(new string[] { "iisreset" });
             }
             catch (Exception e)
             {
@@ -68,7 +68,7 @@ namespace InstallService.Helper
         {
             try
             {
-                EnvConfig.Cmd1(new string[] { "start /w pkgmgr /iu:NetFx3" });
+                EnvConfig.RunCmd(new string[] { "start /w pkgmgr /iu:NetFx3" });
             }
             catch (Exception e)
             {
@@ -95,7 +95,7 @@ namespace InstallService.Helper
             cmd[0] = appcmd + " add apppool /name:" + poolName;
             cmd[1] = appcmd + " add site /name:" + siteName + " /bindings:http/" + (ip == "" ? "*" : ip) + ":" + port + ":" + hostName
                 + " /physicalPath:\"" + sitePath + "\" /applicationDefaults.applicationPool:" + poolName;
-            EnvConfig.Cmd1(cmd);
+            EnvConfig.RunCmd(cmd);
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace InstallService.Helper
         {
             try
             {
-                EnvConfig.Cmd1(new string[] { appcmd + " set apppool /apppool.name:" + poolName + " /processModel.identityType:LocalSystem" });
+                EnvConfig.RunCmd(new string[] { appcmd + " set apppool /apppool.name:" + poolName + " /processModel.identityType:LocalSystem" });
             }
             catch (Exception e)
             {
