@@ -111,9 +111,9 @@ namespace InstallService
                 RunCmd(cmd);
 
             }
-            catch (Exception eee)
+            catch (Exception ex)
             {
-                System.Windows.Forms.MessageBox.Show(eee.Message);
+                System.Windows.Forms.MessageBox.Show(ex.Message);
             }
         }
         public static string RunCmd(string[] cmd)
@@ -237,29 +237,29 @@ namespace InstallService
         {
             try
             {
-                string downloadUrl = Application.StartupPath + "\\SoftMgr\\ServerHelper.zip";
-                if (File.Exists(downloadUrl))
+                string zipPath = Application.StartupPath + "\\SoftMgr\\ServerHelper.zip";
+                if (File.Exists(zipPath))
                 {
-                    File.Delete(downloadUrl);
+                    File.Delete(zipPath);
                 }
                 bool bdown = false;
                 System.Net.NetworkInformation.Ping firstPing = new System.Net.NetworkInformation.Ping();
                 System.Net.NetworkInformation.PingReply reply = firstPing.Send(ConfigurationManager.AppSettings["LanServer"], 1000);
                 if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
                 {
-                    bdown = HelperClass.NetDownloadFile("http://" + ConfigurationManager.AppSettings["LanServer"] + ":8888/ServerHelper.zip", downloadUrl);
+                    bdown = HelperClass.NetDownloadFile("http://" + ConfigurationManager.AppSettings["LanServer"] + ":8888/ServerHelper.zip", zipPath);
                     if (!bdown)
                     {
-                        HelperClass.DownloadFile("http://mirror.example/most/web/ServerHelper.zip", downloadUrl);
+                        HelperClass.DownloadFile("http://mirror.example/most/web/ServerHelper.zip", zipPath);
                     }
                 }
                 else
                 {
                     bool bdown2 = false;
-                    bdown2 = HelperClass.NetDownloadFile("http://mirror.example/most/web/ServerHelper.zip", downloadUrl);
+                    bdown2 = HelperClass.NetDownloadFile("http://mirror.example/most/web/ServerHelper.zip", zipPath);
                     if (!bdown2)
                     {
-                        HelperClass.DownloadFile("http://" + ConfigurationManager.AppSettings["BackupServer"] + "/manager/ServerHelper.zip", downloadUrl);
+                        HelperClass.DownloadFile("http://" + ConfigurationManager.AppSettings["BackupServer"] + "/manager/ServerHelper.zip", zipPath);
                     }
                 }
                 return true;
@@ -273,16 +273,16 @@ namespace InstallService
         {
             try
             {
-                string dbUrl = "C:\\\\zhushouDB";
-                bool b = System.IO.Directory.Exists(dbUrl);
+                string dbDir = "C:\\\\zhushouDB";
+                bool b = System.IO.Directory.Exists(dbDir);
                 if (!b)
                 {
-                    System.IO.Directory.CreateDirectory(dbUrl);
-                    EnvConfig.AddFolderPower(dbUrl);
+                    System.IO.Directory.CreateDirectory(dbDir);
+                    EnvConfig.AddFolderPower(dbDir);
                 }
-                if (!File.Exists(dbUrl + "\\helpdb"))
+                if (!File.Exists(dbDir + "\\helpdb"))
                 {
-                    DownloadSiteDB(dbUrl + "\\helpdb");
+                    DownloadSiteDB(dbDir + "\\helpdb");
                 }               
             }
             catch (Exception e)
@@ -480,7 +480,7 @@ namespace InstallService
         public string SystemVer()
         {
 
-            string systenInfo = string.Empty;
+            string systemInfo = string.Empty;
             try
             {
                 ConnectionOptions oConn = new ConnectionOptions();
@@ -490,12 +490,12 @@ namespace InstallService
                 ManagementObjectCollection oReturnCollection = oSearcher.Get();
                 foreach (ManagementObject oReturn in oReturnCollection)
                 {
-                    systenInfo = oReturn["AddressWidth"].ToString();
+                    systemInfo = oReturn["AddressWidth"].ToString();
                 }
             }
             catch
             { }
-            return systenInfo;
+            return systemInfo;
         }
 
         /////////////////检查vc2008/////////////////////////
@@ -684,15 +684,15 @@ namespace InstallService
             {
                 using (RNGCryptoServiceProvider rand = new RNGCryptoServiceProvider())
                 {
-                    string constar = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ_";
-                    string constons = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789_";
+                    string letters = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ_";
+                    string lettersAndDigits = "abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789_";
                     for (int i = 0; i < 1; i++)
                     {
-                        result += constar[NextIndex(rand, constar.Length)];
+                        result += letters[NextIndex(rand, letters.Length)];
                     }
                     for (int i = 0; i < 7; i++)
                     {
-                        result += constons[NextIndex(rand, constons.Length)];
+                        result += lettersAndDigits[NextIndex(rand, lettersAndDigits.Length)];
                     }
                 }
 
