@@ -69,8 +69,7 @@ namespace InstallService
             {
                 path = hc.getDisk().Substring(0, 1);
                 path += ":\\webroot\\zzidcconf\\";
-                bool si = hc.checkIISInstalled();
-                if (si)
+                if (hc.checkIISInstalled())
                 {
                     chkIIS.Checked = false;
                     lbIISstate.Text = "已安装";
@@ -129,7 +128,7 @@ namespace InstallService
             p.StandardInput.AutoFlush = true;
             for (int i = 0; i < cmd.Length; i++)
             {
-                p.StandardInput.WriteLine(cmd[i].ToString());
+                p.StandardInput.WriteLine(cmd[i]);
             }
             p.StandardInput.WriteLine("exit");
             string strRst = p.StandardOutput.ReadToEnd();
@@ -183,13 +182,11 @@ namespace InstallService
             try
             {
                 confWorker.ReportProgress(30);
-                bool bvc = checkVCRuntime(1);
-                if (!bvc)
+                if (!checkVCRuntime(1))
                 {
                     InstallVC2008();
                 }
-                bool bnet = hc.checknetframework();
-                if (!bnet)
+                if (!hc.checknetframework())
                 {
                     hc.net35();
                 }
@@ -198,7 +195,7 @@ namespace InstallService
                     try
                     {
                         lbtext.Text = "正在为您配置站点信息，安装过程较慢，请耐心等待...";
-                        bool bs = DownloadSite();                      
+                        DownloadSite();                      
                         hc.UnZip(Application.StartupPath + "\\SoftMgr\\ServerHelper.zip",sitepath);
                         
                         confWorker.ReportProgress(50);
@@ -255,8 +252,7 @@ namespace InstallService
                 }
                 else
                 {
-                    bool bdown2 = false;
-                    bdown2 = HelperClass.NetDownloadFile("http://mirror.example/most/web/ServerHelper.zip", zipPath);
+                    bool bdown2 = HelperClass.NetDownloadFile("http://mirror.example/most/web/ServerHelper.zip", zipPath);
                     if (!bdown2)
                     {
                         HelperClass.DownloadFile("http://" + ConfigurationManager.AppSettings["BackupServer"] + "/manager/ServerHelper.zip", zipPath);
@@ -274,8 +270,7 @@ namespace InstallService
             try
             {
                 string dbDir = "C:\\\\zhushouDB";
-                bool b = System.IO.Directory.Exists(dbDir);
-                if (!b)
+                if (!System.IO.Directory.Exists(dbDir))
                 {
                     System.IO.Directory.CreateDirectory(dbDir);
                     EnvConfig.AddFolderPower(dbDir);
@@ -324,8 +319,7 @@ namespace InstallService
                 }
                 else
                 {
-                    bool bdown2 = false;
-                    bdown2 = HelperClass.NetDownloadFile("http://mirror.example/most/web/helpdb", dbpath);
+                    bool bdown2 = HelperClass.NetDownloadFile("http://mirror.example/most/web/helpdb", dbpath);
                     if (!bdown2)
                     {
                         HelperClass.DownloadFile("http://" + ConfigurationManager.AppSettings["BackupServer"] + "/manager/helpdb", dbpath);
@@ -345,7 +339,7 @@ namespace InstallService
                 pbar.Value = e.ProgressPercentage;
                 string strps = pbar.Value + "%";
                 Font drawFont = new Font("微软雅黑", 10, FontStyle.Regular);
-                PointF drawPoint = new PointF((int)pbar.Width / 2 - 10, (int)pbar.Height / 2 - 10);
+                PointF drawPoint = new PointF(pbar.Width / 2 - 10, pbar.Height / 2 - 10);
                 if (pbar.Value >= 90)
                 {
                     pbar.CreateGraphics().DrawString(strps, drawFont, Brushes.Red, drawPoint);
@@ -442,7 +436,7 @@ namespace InstallService
             {
                 string str = DateTime.Now.ToString("yyyyMMdd") + "alrelor";
                 string path = "http://" + ConfigurationManager.AppSettings["StatServer"] + "/alrelor_ip/servlet/IPCount?IP=" + Serversip + "&KEY=" + str;
-                string re = this.GetRequest(path, 10000, Encoding.UTF8, Encoding.UTF8);
+                this.GetRequest(path, 10000, Encoding.UTF8, Encoding.UTF8);
 
             }
             catch (Exception e)
@@ -465,7 +459,7 @@ namespace InstallService
                 WebResponse response = req.GetResponse();
                 Stream stream = response.GetResponseStream();
                 StreamReader reader = new StreamReader(stream, Encoding.Default);
-                string json = reader.ReadToEnd();
+                reader.ReadToEnd();
                 reader.Close();
                 response.Close();
                 return "接口调用成功！";
@@ -609,8 +603,7 @@ namespace InstallService
                     }
                     else
                     {
-                        bool bdown2 = false;
-                        bdown2 = HelperClass.NetDownloadFile("http://mirror.example/most/web/" + vcpath, serverpath + vcpath);
+                        bool bdown2 = HelperClass.NetDownloadFile("http://mirror.example/most/web/" + vcpath, serverpath + vcpath);
                         if (!bdown2)
                         {
                             HelperClass.DownloadFile("http://" + ConfigurationManager.AppSettings["BackupServer"] + "/manager/" + vcpath, serverpath + vcpath);
@@ -759,8 +752,7 @@ namespace InstallService
                     string all = sr.ReadToEnd();
                     int startPos = all.IndexOf("[") + 1;
                     result = all.Substring(startPos, 15);
-                    string reip = result.Replace("]", "").Replace(" ", "");
-                    result = reip;
+                    result = result.Replace("]", "").Replace(" ", "");
                 }
                 catch
                 {
