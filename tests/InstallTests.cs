@@ -11,8 +11,8 @@ using Xunit;
 
 namespace InstallService.Tests
 {
-    // 每个安装任务一个测试；由 tests/run 在 stubs 的替代品环境中运行（服务器 127.0.0.1:8888、PATH 上的 cmd.exe、临时注册表）
-    public class JobTests
+    // 由 tests/run 在 stubs 的替代品环境中运行（服务器 127.0.0.1:8888、PATH 上的 cmd.exe、临时注册表）
+    public class InstallTests
     {
         private const string helpdb = "C:\\\\zhushouDB\\helpdb";
         private readonly HelperClass hc = new HelperClass();
